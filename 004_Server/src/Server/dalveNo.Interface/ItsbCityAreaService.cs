@@ -1,0 +1,11 @@
+using Core.Base;
+using Core.Interface;
+using dalveNo.Domain;
+
+namespace dalveNo.Interface.Service
+{
+    public interface ItsbCityAreaService
+    {
+       int DeleteDataByKeys(string ptsbCityID, string ptsbCityAreaNo);
+    }
+}
