@@ -4,7 +4,7 @@ using MyLibrary;
 
 namespace dalveNo.Repository
 {
-    public  class cysalinCityAreaRepository : GenericADORepository<cysalinCityArea>
+    public  class cysalinCityAreaRepository : GenericADORepository<cysalinCityArea>, dalveNo.Interface.Repository.ItsbCityAreaRepository
     {
 
         public cysalinCityAreaRepository(string pConnectionString, string pProviderName)

@@ -1,4 +1,3 @@
-using Core.Base;
 using Core.Interface;
 using dalveNo.Domain;
 

@@ -6,10 +6,10 @@ namespace dalveNo.Interface.AutoMapperProfile
 {
     public class cysalinCityAreaProfile : Profile
     {
-        protected override void Configure()
+        public cysalinCityAreaProfile()
         {
-            Mapper.CreateMap<cysalinCityArea, cysalinCityAreaDTO>();
-            Mapper.CreateMap<cysalinCityAreaDTO, cysalinCityArea>();
+            CreateMap<cysalinCityArea, cysalinCityAreaDTO>();
+            CreateMap<cysalinCityAreaDTO, cysalinCityArea>();
         }
     }
 }
