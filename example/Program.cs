@@ -15,30 +15,14 @@ namespace example
 {
     public class Program
     {
+        public const string ProviderName = "System.Data.SqlClient";
+
         public static void Main()
         {
-            string strProviderName = "System.Data.SqlClient";
-            string strDatabase = Path.Combine(Path.GetTempPath(), "cysalinCityArea.db");
-            string strConnectionString = "Data Source=" + strDatabase;
-
-            //SQL Server 的替身 (stubs/)，建立新的資料庫
-            DbProviderFactories.RegisterFactory(strProviderName, SqlServerStandInFactory.Instance);
-            File.Delete(strDatabase);
-            using (DbConnection myConnection = SqlServerStandInFactory.Instance.CreateConnection())
-            using (DbCommand myCommand = SqlServerStandInFactory.Instance.CreateCommand())
-            {
-                myConnection.ConnectionString = strConnectionString;
-                myConnection.Open();
-                myCommand.Connection = myConnection;
-                myCommand.CommandText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "cysalinCityArea.sql"));
-                myCommand.ExecuteNonQuery();
-            }
-
+            DbProviderFactories.RegisterFactory(ProviderName, SqlServerStandInFactory.Instance);
             AutoMapper.Mapper.Initialize(cfg => cfg.AddProfile<cysalinCityAreaProfile>());
-            DataBaseExt.ProviderName = strProviderName;
-            DataBaseExt.ConnectionString = strConnectionString;
 
-            cysalinCityAreaService myService = new cysalinCityAreaService(new cysalinCityAreaRepository(strConnectionString, strProviderName));
+            cysalinCityAreaService myService = Start(Path.Combine(Path.GetTempPath(), "cysalinCityArea.db"));
             myService.NewData(new List<cysalinCityAreaDTO>
             {
                 new cysalinCityAreaDTO { cysalinCityID = "1", cysalinCityAreaNo = "100", cysalinCityAreaName = "中正區", CreateDate = DateTime.Today, StopFlag = "N" },
@@ -55,6 +39,25 @@ namespace example
             {
                 Console.WriteLine("  {0} {1} {2}", row["cysalinCityID"], row["cysalinCityAreaNo"], row["cysalinCityAreaName"]);
             }
+        }
+
+        //以 SQL Server 的替身 (stubs/) 建立新的資料庫檔，設定 DataBaseExt，將 repository 交給 service
+        public static cysalinCityAreaService Start(string pDatabase)
+        {
+            string strConnectionString = "Data Source=" + pDatabase;
+            File.Delete(pDatabase);
+            using (DbConnection myConnection = SqlServerStandInFactory.Instance.CreateConnection())
+            using (DbCommand myCommand = SqlServerStandInFactory.Instance.CreateCommand())
+            {
+                myConnection.ConnectionString = strConnectionString;
+                myConnection.Open();
+                myCommand.Connection = myConnection;
+                myCommand.CommandText = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "cysalinCityArea.sql"));
+                myCommand.ExecuteNonQuery();
+            }
+            DataBaseExt.ProviderName = ProviderName;
+            DataBaseExt.ConnectionString = strConnectionString;
+            return new cysalinCityAreaService(new cysalinCityAreaRepository(strConnectionString, ProviderName));
         }
     }
 }
