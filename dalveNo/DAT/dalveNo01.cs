@@ -9,9 +9,7 @@ namespace dalveNo.DAT
     {
         public DataTable getDataDDL(int tmp_ID)
         {
-            string SQL = "";
-           
-            SQL = "SELECT *  ";
+            string SQL = "SELECT *  ";
             SQL += "  FROM [dbo].[cysalinCityArea] as A ";
             SQL += " WHERE  A.cysalinCityID=@tmp_ID";
             

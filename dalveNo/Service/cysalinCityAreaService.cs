@@ -25,7 +25,6 @@ namespace dalveNo.Service
         {
             using (System.Transactions.TransactionScope myTransactionScope = new System.Transactions.TransactionScope())
             {
-                System.Transactions.Transaction myTransacion = System.Transactions.Transaction.Current;
                 int intResult = 0;
                 try
                 {
